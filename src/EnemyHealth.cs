@@ -212,8 +212,7 @@ public class EnemyHealth : MonoBehaviour {
 		}
 		else
 		{
-			// deltaTime is not reset on this branch, so a following effect starts with leftover
-			// time.
+			deltaTime = 0;
 			flung = false;
 			fireOnce = true;
 

@@ -31,9 +31,8 @@ public class NumericalAudioTrigger : MonoBehaviour {
 			}
 		}
 
-		// Nothing here checks the stored flag, so once the list is empty Play runs again every
-		// frame.
-		if (enemies.Count == 0) {
+		// Plays once, as soon as the list is empty and the stored flag is not yet set.
+		if (enemies.Count == 0 && PlayerPrefs.GetInt(sourceReference) != 1) {
 			Debug.Log ("allclear");
 			source.Play();
 			PlayerPrefs.SetInt(sourceReference, 1);	

@@ -251,12 +251,14 @@ public class PlayerAttack : MonoBehaviour {
 			if(Physics.Raycast(transform.position, distance, out hit2, 2f) && hit2.collider.tag == "Enemy" && !hit2.collider.isTrigger){
 					if(hit2.collider.GetComponent<EnemyHealth>() != null){
 						hit2.collider.GetComponent<EnemyHealth>().Hurt(damage);
+						ElementalDamage(damageType, hit2.collider.GetComponent<EnemyHealth>());
 					}
 					if(hit2.collider.GetComponent<PropHealth>() != null && hit2.collider.GetComponent<PropHealth>().enabled == true){
 						hit2.collider.GetComponent<PropHealth>().Hurt (damage);
 					}
 					if(hit2.collider.GetComponent<BossObjectiveHealth>() != null){
 						hit2.collider.GetComponent<BossObjectiveHealth>().Hurt (damage);
+						BossObjectiveElementalDamage(damageType, hit2.collider.GetComponent<BossObjectiveHealth>());
 					}
 					if(hit2.collider.GetComponent<BossHealth>() != null && hit2.collider.GetComponent<BossObjectiveManager>().opening == true){
 						hit2.collider.GetComponent<BossHealth>().Hurt(damage);

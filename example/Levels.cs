@@ -5,6 +5,8 @@ using UnityEngine.UI;
 
 public static class Levels
 {
+	static GameObject bar, drop, shot, meleePrefab, rangedPrefab;
+
 	public static void Load(string level)
 	{
 		Engine.Reset();
@@ -94,8 +96,6 @@ public static class Levels
 		meleePrefab = Prefab(Melee("Melee", 0, 0));
 		rangedPrefab = Prefab(Ranged("Ranged", 0, 0));
 	}
-
-	static GameObject bar, drop, shot, meleePrefab, rangedPrefab;
 
 	static GameObject Enemy(string name, float x, float z, int health, int weakness)
 	{

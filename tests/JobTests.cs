@@ -96,7 +96,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void FireballReachesTheEnemy()
+	public void FireballAndFirebombReachTheirTargets()
 	{
 		Levels.Load("Level1");
 		Place("Melee", 4, 0);
@@ -104,6 +104,16 @@ public class JobTests
 		Fire("Fire2", "Melee");
 		Run(100);
 		Assert.Equal(100, Get<EnemyHealth>("Melee").health);
+
+		Levels.Load("Boss");
+		Place("Player", 0, 6);
+		Press("E");
+		Press("E");
+		Press("E");
+		Fire("Fire2", "Boss");
+		Run(100);
+		Assert.InRange(Get<BossHealth>("Boss").health, 200, 260);
+		Assert.Equal(100 - 40, Get<BossObjectiveHealth>("WeakPoint1").health);
 	}
 
 	[Fact]
@@ -190,6 +200,11 @@ public class JobTests
 		Assert.Equal(90, Get<PlayerHealth>("Player").health);
 		Run(150);
 		Assert.Equal(80, Get<PlayerHealth>("Player").health);
+
+		Get<BasicEnemyMovement>("Melee").stunned = true;
+		Place("Player", -5, 0);
+		Run(50);
+		Assert.Equal(1.5f, Find("Melee").transform.position.x, 2);
 	}
 
 	[Fact]

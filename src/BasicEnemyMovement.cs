@@ -26,6 +26,9 @@ public class BasicEnemyMovement : MonoBehaviour {
 		// Stunned is set and cleared by EnemyHealth while shocked or flung.
 		if (!eh.dead && !stunned) {
 			moveAgent.SetDestination (player.transform.position);
+		} else {
+			// The agent stops where it is rather than walking on to the last destination.
+			moveAgent.SetDestination (transform.position);
 		}
 	}
 }

@@ -87,7 +87,7 @@ public class BossHealth : MonoBehaviour {
 	
 	IEnumerator Hurting()
 	{
-		mr.material = null;
+		mr.material.color = Color.red;
 		yield return new WaitForSeconds(0.5f);
 		mr.material.color = Color.white;
 	}
@@ -109,9 +109,8 @@ public class BossHealth : MonoBehaviour {
 		}
 		else
 		{
-			// lastDamage is not reset here, so a later burn can wait until deltaTime passes the
-			// old value plus delay.
 			deltaTime = 0;
+			lastDamage = -10;
 			burning = false;
 		}
 	}
@@ -132,6 +131,7 @@ public class BossHealth : MonoBehaviour {
 		else
 		{
 			deltaTime = 0;
+			lastElectricDamage = -10;
 			electric = false;
 		}
 	}

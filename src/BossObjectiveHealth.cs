@@ -75,7 +75,7 @@ public class BossObjectiveHealth : MonoBehaviour {
 	
 	IEnumerator Hurting()
 	{
-		mr.material = null;
+		mr.material.color = Color.red;
 		yield return new WaitForSeconds(0.5f);
 		mr.material.color = Color.white;
 	}
@@ -98,6 +98,7 @@ public class BossObjectiveHealth : MonoBehaviour {
 		else
 		{
 			deltaTime = 0;
+			lastDamage = -10;
 			burning = false;
 		}
 	}
@@ -108,8 +109,6 @@ public class BossObjectiveHealth : MonoBehaviour {
 		
 		if(deltaTime <= electricTime)
 		{
-			// lastElectricDamage persists across shocks, which can delay the first tick of a later
-			// shock.
 			if(deltaTime > delay + lastElectricDamage)
 			{
 				Hurt (electricDamage);
@@ -120,6 +119,7 @@ public class BossObjectiveHealth : MonoBehaviour {
 		else
 		{
 			deltaTime = 0;
+			lastElectricDamage = -10;
 			electric = false;
 		}
 	}

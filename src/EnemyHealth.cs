@@ -123,7 +123,7 @@ public class EnemyHealth : MonoBehaviour {
 	
 	IEnumerator Hurting()
 	{
-		mr.material = null;
+		mr.material.color = Color.red;
 		yield return new WaitForSeconds(0.5f);
 		mr.material.color = Color.white;
 	}
@@ -149,6 +149,7 @@ public class EnemyHealth : MonoBehaviour {
 		else
 		{
 			deltaTime = 0;
+			lastFireDamage = -10;
 			burning = false;
 		}
 	}
@@ -175,6 +176,7 @@ public class EnemyHealth : MonoBehaviour {
 		else
 		{
 			deltaTime = 0;
+			lastElectricDamage = -10;
 			electric = false;
 
 			if(bem != null)

@@ -37,7 +37,7 @@ public class EnemyRangedAttack : MonoBehaviour {
             if(attackTimer >= attackGap)
 			{
                 // Spawns one unit above the enemy.
-                GameObject p = Instantiate(projectile, transform.position + Vector3.up, Quaternion.Euler(direction)) as GameObject;
+                GameObject p = Instantiate(projectile, transform.position + Vector3.up, Quaternion.LookRotation(direction)) as GameObject;
                 p.GetComponent<EnemyProjectile>().destroyOnHit = true;
                 p.GetComponent<EnemyProjectile>().damage = damage;
 

@@ -26,7 +26,6 @@ public class Fire : MonoBehaviour {
 			// Integer division: a player with under 30 starting health takes no fire damage.
 			int fireDamage = ph.startingHealth/ 30;
 			
-			// lastDamage is not reset on exit, so re-entering may wait before the first tick.
 			if(deltaTime > delay + lastDamage)
 			{
 				ph.Hurt (fireDamage);
@@ -37,6 +36,7 @@ public class Fire : MonoBehaviour {
 		else
 		{
 			deltaTime = 0;
+			lastDamage = -10;
 		}
 	}
 	

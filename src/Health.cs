@@ -35,7 +35,7 @@ public abstract class Health : MonoBehaviour {
 	
 	IEnumerator Hurting()
 	{
-		mr.material = null;
+		mr.material.color = Color.red;
 		yield return new WaitForSeconds(0.5f);
 		mr.material.color = Color.white;
 	}

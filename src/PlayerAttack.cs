@@ -216,7 +216,7 @@ public class PlayerAttack : MonoBehaviour {
 		if(Physics.Raycast(ray, out hit, 100f)){
 			Vector3 direction = hit.point - muzzle.position;
 			direction.Normalize();
-			Rigidbody basicProjectile2 = Instantiate(projectile, muzzle.position, Quaternion.Euler(direction)) as Rigidbody;
+			Rigidbody basicProjectile2 = Instantiate(projectile, muzzle.position, Quaternion.LookRotation(direction)) as Rigidbody;
 			if(basicProjectile2.GetComponent<Projectile>() != null){
 				Projectile curProj = basicProjectile2.GetComponent<Projectile>();
 				curProj.destroyOnHit = destroyOnHit;
@@ -285,6 +285,7 @@ public class PlayerAttack : MonoBehaviour {
 				}
 				if(hit.collider.GetComponent<BossObjectiveHealth>() != null){
 					hit.collider.GetComponent<BossObjectiveHealth>().Hurt (damage);
+					BossObjectiveElementalDamage(damageType, hit.collider.GetComponent<BossObjectiveHealth>());
 				}
 				if(hit.collider.GetComponent<BossHealth>() != null && hit.collider.GetComponent<BossObjectiveManager>().opening == true){
 					hit.collider.GetComponent<BossHealth>().Hurt(damage);

@@ -21,6 +21,7 @@ public class PlayerControl : MonoBehaviour {
 	private GameObject playerUI;
 	public float dX = 0, dZ = 0;
 	private float xVel, zVel;
+	private int dodges;
 	
 	// Use this for initialization
 	void Start () {
@@ -55,7 +56,7 @@ public class PlayerControl : MonoBehaviour {
 			dX = 0;
 		}
 
-		mousePos = Camera.main.WorldToScreenPoint(Input.mousePosition);
+		mousePos = Input.mousePosition;
 		objectPos = Camera.main.WorldToScreenPoint(transform.position);
 		Vector3 dir = mousePos - objectPos; 
 		dir.Normalize();
@@ -140,13 +141,16 @@ public class PlayerControl : MonoBehaviour {
 
 	/// <summary>
 	/// Speed goes to dodgeMag and damage is ignored for dodgeDuration, then speed goes back to a
-	/// fixed 5 and not to the inspector value.
+	/// fixed 5 and not to the inspector value; a dodge started meanwhile runs its own full duration.
 	/// </summary>
 	IEnumerator Dodge()
 	{
+		dodges++;
 		moveMag = dodgeMag;
 		ph.invincible = true;
 		yield return new WaitForSeconds(dodgeDuration);
+		if(--dodges > 0)
+			yield break;
 		moveMag = 5;
 		ph.invincible = false;
 	}

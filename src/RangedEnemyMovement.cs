@@ -37,14 +37,15 @@ public class RangedEnemyMovement : MonoBehaviour {
             }
             else
             {
-                // Otherwise targets a point on the enemy's side of the player at the current
-                // distance.
-                moveAgent.SetDestination(player.transform.position + direction);
+                // Otherwise targets a point on the enemy's side of the player at backOff.
+                moveAgent.SetDestination(player.transform.position + direction.normalized * backOff);
             }
 		}
         else
         {
-            // While firing, stunned or dead, physics motion is cleared so the enemy holds still.
+            // While firing, stunned or dead, the agent stops where it is and physics motion is
+            // cleared so the enemy holds still.
+            moveAgent.SetDestination(transform.position);
             rigidbody.velocity = Vector3.zero;
             rigidbody.angularVelocity = Vector3.zero;
         }

@@ -78,6 +78,7 @@ public class JobTests
 	public void PushFlingsAndStunsTheMeleeEnemyEveryTime()
 	{
 		Levels.Load("Level1");
+		Remove("Ranged");
 		Place("Melee", 1.5f, 0);
 		Press("Q");
 		Fire("Fire1", "Melee");
@@ -133,8 +134,14 @@ public class JobTests
 		Press("Q");
 		Press("Q");
 		Press("Fire1");
+		Assert.Equal(Color.red, Get<Renderer>("Boss").material.color);
 		Run(60);
 		Assert.Equal(300 - 40 - 2 * 10, Get<BossHealth>("Boss").health);
+		Press("E");
+		Press("E");
+		Press("Fire2");
+		Assert.True(Get<BossObjectiveHealth>("WeakPoint1").electric);
+		Assert.Equal(Color.red, Get<Renderer>("WeakPoint1").material.color);
 	}
 
 	[Fact]
@@ -145,15 +152,15 @@ public class JobTests
 		Place("Melee", 1.5f, 0);
 		Run(1);
 		EnemyHealthBar bar = UnityEngine.Object.FindObjectsOfType<EnemyHealthBar>().Single(b => b.eh == Get<EnemyHealth>("Melee"));
-		Material before = Get<Renderer>("Melee").material;
 		Fire("Fire1", "Melee");
 		Run(1);
-		Assert.NotSame(before, Get<Renderer>("Melee").material);
+		Assert.Equal(Color.red, Get<Renderer>("Melee").material.color);
 		Assert.Same(Find("PlayerUI").transform, bar.transform.parent);
 		Assert.Equal(0.2f * 50 / 150, bar.transform.localScale.x, 3);
 		Assert.Equal(Camera.main.WorldToScreenPoint(Find("Melee").transform.position).x, bar.transform.position.x, 1);
 
 		Run(50);
+		Assert.Equal(Color.white, Get<Renderer>("Melee").material.color);
 		Fire("Fire1", "Melee");
 		Run(1);
 		Assert.Null(Find("Melee"));
@@ -201,10 +208,13 @@ public class JobTests
 		Run(150);
 		Assert.Equal(80, Get<PlayerHealth>("Player").health);
 
-		Get<BasicEnemyMovement>("Melee").stunned = true;
 		Place("Player", -5, 0);
+		Run(10);
+		Get<BasicEnemyMovement>("Melee").stunned = true;
+		Run(1);
+		float x = Find("Melee").transform.position.x;
 		Run(50);
-		Assert.Equal(1.5f, Find("Melee").transform.position.x, 2);
+		Assert.Equal(x, Find("Melee").transform.position.x, 2);
 	}
 
 	[Fact]
@@ -214,11 +224,21 @@ public class JobTests
 		Remove("Melee");
 		Run(300);
 		Assert.Equal(90, Get<PlayerHealth>("Player").health);
-		Assert.True((Find("Ranged").transform.position - new Vector3(-8, 0, -2)).magnitude < 0.01f);
+		Assert.InRange(Find("Ranged").transform.position.magnitude, 4.9f, 5.1f);
 
-		Place("Player", -5, -2);
+		Vector3 near = Find("Ranged").transform.position * 0.6f;
+		Place("Player", near.x, near.z);
+		Run(10);
+		Assert.Equal(2, (Find("Ranged").transform.position - near).magnitude, 1);
+		Run(20);
+		Get<RangedEnemyMovement>("Ranged").stunned = true;
+		Run(1);
+		Vector3 at = Find("Ranged").transform.position;
+		Run(20);
+		Assert.Equal(at, Find("Ranged").transform.position);
+		Get<RangedEnemyMovement>("Ranged").stunned = false;
 		Run(60);
-		Assert.True(Find("Ranged").transform.position.x < -9);
+		Assert.InRange((Find("Ranged").transform.position - near).magnitude, 4.9f, 5.1f);
 	}
 
 	[Fact]
@@ -229,6 +249,11 @@ public class JobTests
 		Place("Player", 0, -6);
 		Run(60);
 		Assert.Equal(100 - 2 * 3, Get<PlayerHealth>("Player").health);
+		Place("Player", 0, 0);
+		Run(2);
+		Place("Player", 0, -6);
+		Run(2);
+		Assert.Equal(100 - 3 * 3, Get<PlayerHealth>("Player").health);
 	}
 
 	[Fact]
@@ -287,6 +312,11 @@ public class JobTests
 		Assert.False(gate.activeSelf);
 		Assert.True(Get<PropHealth>("Barrier").enabled);
 		Place("Player", 8, -6.5f);
+		Get<PropHealth>("Barrier").health = 150;
+		Fire("Fire1", "Barrier");
+		Run(1);
+		Assert.Equal(Color.red, Get<Renderer>("Barrier").material.color);
+		Run(50);
 		Fire("Fire1", "Barrier");
 		Run(1);
 		Assert.Null(Find("Barrier"));
@@ -374,6 +404,42 @@ public class JobTests
 		Press("Jump");
 		Get<PlayerHealth>("Player").Hurt(40);
 		Assert.Equal(100, Get<PlayerHealth>("Player").health);
+
+		// A second dodge keeps its own full half second.
+		Run(15);
+		Press("Jump");
+		Run(15);
+		Get<PlayerHealth>("Player").Hurt(40);
+		Assert.Equal(100, Get<PlayerHealth>("Player").health);
+		Run(15);
+		Get<PlayerHealth>("Player").Hurt(40);
+		Assert.Equal(60, Get<PlayerHealth>("Player").health);
+	}
+
+	[Fact]
+	public void BurnsAndShocksTickAtOnceWhenTheyComeBack()
+	{
+		Levels.Load("Level1");
+		Run(1);
+		EnemyHealth melee = Get<EnemyHealth>("Melee"), ranged = Get<EnemyHealth>("Ranged");
+		melee.burning = ranged.electric = true;
+		Run(760);
+		int[] before = { melee.health - 150 / 30, ranged.health - 100 / 40 };
+		melee.burning = ranged.electric = true;
+		Run(1);
+		Assert.Equal(before, new[] { melee.health, ranged.health });
+
+		Levels.Load("Boss");
+		Run(1);
+		BossHealth boss = Get<BossHealth>("Boss");
+		BossObjectiveHealth point = Get<BossObjectiveHealth>("WeakPoint1");
+		boss.health = 1000;
+		boss.burning = point.electric = true;
+		Run(1510);
+		before = new[] { boss.health - 300 / 30, point.health - 100 / 40 };
+		boss.burning = point.electric = true;
+		Run(1);
+		Assert.Equal(before, new[] { boss.health, point.health });
 	}
 
 	[Fact]

@@ -48,9 +48,9 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material shared;
-		// Always gives a Material: a fresh one after it was set to null.
-		public Material material { get => shared ??= new Material(); set => shared = value; }
+		Material own;
+		// Made on first use, so the copies of an untouched prefab each get their own.
+		public Material material => own ??= new Material();
 	}
 
 	public class SpriteRenderer : Renderer

@@ -50,6 +50,12 @@ namespace UnityEngine
 		}
 		// Unity's order: z, then x, then y.
 		public static Quaternion Euler(Vector3 e) => Axis(e.y, 0, 1, 0) * Axis(e.x, 1, 0, 0) * Axis(e.z, 0, 0, 1);
+		// Turns forward onto the direction with no roll; identity for a zero direction.
+		public static Quaternion LookRotation(Vector3 forward)
+		{
+			Vector3 f = forward.normalized;
+			return Euler(new Vector3(-MathF.Asin(f.y) * 180 / MathF.PI, MathF.Atan2(f.x, f.z) * 180 / MathF.PI, 0));
+		}
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

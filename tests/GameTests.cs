@@ -1,5 +1,5 @@
-// One short test for each job in JOBS.md, then the rules the jobs rest on, each built on the
-// example's levels and run through the stand-in's frame loop and input.
+// One short test for each part of the game, then the rules those parts rest on, each built on
+// the example's levels and run through the stand-in's frame loop and input.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
 	static void Run(int frames)
 	{

@@ -34,9 +34,9 @@ public class ExplosiveProjectile : MonoBehaviour {
 						eh.health -= damage;
 						ElementalDamage (damageType, eh);
 					}
-					if(col.GetComponent<Collider>().GetComponent<PropHealth>() != null && col.GetComponent<Collider>().GetComponent<PropHealth>().enabled == true)
+					if(col.GetComponent<PropHealth>() != null && col.GetComponent<PropHealth>().enabled == true)
 					{
-						col.GetComponent<Collider>().GetComponent<PropHealth>().Hurt(damage);
+						col.GetComponent<PropHealth>().Hurt(damage);
 					}
 					if(col.GetComponent<BossObjectiveHealth>() != null)
 					{

@@ -276,20 +276,20 @@ public class PlayerAttack : MonoBehaviour {
 		Collider[] colliders = Physics.OverlapSphere(transform.position, 10);
 		foreach(Collider hit in colliders){
 			if(hit.tag == "Enemy" && !hit.isTrigger){
-				if(hit.collider.GetComponent<EnemyHealth>() != null){
-					hit.collider.GetComponent<EnemyHealth>().Hurt(damage);
-					ElementalDamage(damageType, hit.collider.GetComponent<EnemyHealth>());
+				if(hit.GetComponent<EnemyHealth>() != null){
+					hit.GetComponent<EnemyHealth>().Hurt(damage);
+					ElementalDamage(damageType, hit.GetComponent<EnemyHealth>());
 				}
-				if(hit.collider.GetComponent<PropHealth>() != null && hit.collider.GetComponent<PropHealth>().enabled == true){
-					hit.collider.GetComponent<PropHealth>().Hurt (damage);
+				if(hit.GetComponent<PropHealth>() != null && hit.GetComponent<PropHealth>().enabled == true){
+					hit.GetComponent<PropHealth>().Hurt (damage);
 				}
-				if(hit.collider.GetComponent<BossObjectiveHealth>() != null){
-					hit.collider.GetComponent<BossObjectiveHealth>().Hurt (damage);
-					BossObjectiveElementalDamage(damageType, hit.collider.GetComponent<BossObjectiveHealth>());
+				if(hit.GetComponent<BossObjectiveHealth>() != null){
+					hit.GetComponent<BossObjectiveHealth>().Hurt (damage);
+					BossObjectiveElementalDamage(damageType, hit.GetComponent<BossObjectiveHealth>());
 				}
-				if(hit.collider.GetComponent<BossHealth>() != null && hit.collider.GetComponent<BossObjectiveManager>().opening == true){
-					hit.collider.GetComponent<BossHealth>().Hurt(damage);
-					BossElementalDamage(damageType, hit.collider.GetComponent<BossHealth>());
+				if(hit.GetComponent<BossHealth>() != null && hit.GetComponent<BossObjectiveManager>().opening == true){
+					hit.GetComponent<BossHealth>().Hurt(damage);
+					BossElementalDamage(damageType, hit.GetComponent<BossHealth>());
 				}
 			}
 		}
@@ -313,8 +313,8 @@ public class PlayerAttack : MonoBehaviour {
 						hit.GetComponent<EnemyHealth>().Hurt(damage);
 						ElementalDamage(damageType, hit.GetComponent<EnemyHealth>());
 					}
-					if(hit.collider.GetComponent<PropHealth>() != null && hit.collider.GetComponent<PropHealth>().enabled == true){
-						hit.collider.GetComponent<PropHealth>().Hurt (damage);
+					if(hit.GetComponent<PropHealth>() != null && hit.GetComponent<PropHealth>().enabled == true){
+						hit.GetComponent<PropHealth>().Hurt (damage);
 					}
 					if(hit.GetComponent<BossObjectiveHealth>() != null){
 						hit.GetComponent<BossObjectiveHealth>().Hurt (damage);

@@ -75,7 +75,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Renderer renderer => GetComponent<Renderer>();
-		public Collider collider => GetComponent<Collider>();
 	}
 
 	public class Behaviour : Component

@@ -21,19 +21,19 @@ public class BossObjectiveManager : MonoBehaviour {
 	void Update () {
 
         // With an empty list both flags stay true and the revival timer keeps running.
-        bool count = true;
+        bool allDead = true;
 
         opening = true;
         foreach(GameObject o in objectives)
         {
 			if(o.GetComponent<BossObjectiveHealth>().dead != true)
             {
-                count = false;
+                allDead = false;
                 opening = false;
             }
         }
 
-        if (count == true)
+        if (allDead == true)
         {
             // The timer is not reset when a point revives elsewhere, only after a full respawn.
             deadDeltaTime += Time.deltaTime;

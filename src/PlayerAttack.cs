@@ -216,14 +216,14 @@ public class PlayerAttack : MonoBehaviour {
 		if(Physics.Raycast(ray, out hit, 100f)){
 			Vector3 direction = hit.point - muzzle.position;
 			direction.Normalize();
-			Rigidbody basicProjectile2 = Instantiate(projectile, muzzle.position, Quaternion.LookRotation(direction)) as Rigidbody;
-			if(basicProjectile2.GetComponent<Projectile>() != null){
-				Projectile curProj = basicProjectile2.GetComponent<Projectile>();
+			Rigidbody projectileInst = Instantiate(projectile, muzzle.position, Quaternion.LookRotation(direction)) as Rigidbody;
+			if(projectileInst.GetComponent<Projectile>() != null){
+				Projectile curProj = projectileInst.GetComponent<Projectile>();
 				curProj.destroyOnHit = destroyOnHit;
 				curProj.damage = damage;
 				curProj.damageType = damageType;
 			}else{
-				ExplosiveProjectile expBasicProjectile = basicProjectile2.GetComponent<ExplosiveProjectile>();
+				ExplosiveProjectile expBasicProjectile = projectileInst.GetComponent<ExplosiveProjectile>();
 				expBasicProjectile.damage = damage;
 				expBasicProjectile.damageType = damageType;
 				expBasicProjectile.radius = radius;
@@ -231,7 +231,7 @@ public class PlayerAttack : MonoBehaviour {
 			Vector3 vel = direction * speed;
 			// Y is zeroed so the shot travels flat; its horizontal speed is below speed whenever
 			// the aim has height.
-			basicProjectile2.velocity = new Vector3(vel.x, 0, vel.z);
+			projectileInst.velocity = new Vector3(vel.x, 0, vel.z);
 		}
 	}
 
